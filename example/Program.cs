@@ -27,6 +27,11 @@ FieldInfo Field(object owner, string name)
 	return owner.GetType().GetField(name, Members) ?? throw new ArgumentException("unknown name: " + name);
 }
 
+object Get(object owner, string name)
+{
+	return Field(owner, name).GetValue(owner) ?? throw new ArgumentException(name + " is null");
+}
+
 object Value(string text, Type type)
 {
 	if (typeof(string[]) == type) return text.Split(',');
@@ -50,13 +55,13 @@ while (null != (line = Console.ReadLine()))
 		{
 			string[] path = words[1].Split('.');
 			object owner = zone;
-			foreach (string name in path.SkipLast(1)) owner = Field(owner, name).GetValue(owner);
+			foreach (string name in path.SkipLast(1)) owner = Get(owner, name);
 			FieldInfo field = Field(owner, path[^1]);
 			field.SetValue(owner, Value(words[2], field.FieldType));
 		}
 		else if (1 < words.Length && "pick" == words[1])
 		{
-			dynamic part = Field(zone, words[0]).GetValue(zone);
+			dynamic part = Get(zone, words[0]);
 			DPSelectedItemEventArgs e = new DPSelectedItemEventArgs();
 			foreach (string[] pair in words.Skip(2).Select(w => w.Split('=', 2)))
 			{
@@ -67,7 +72,7 @@ while (null != (line = Console.ReadLine()))
 		}
 		else if (1 < words.Length && "close" == words[1])
 		{
-			GChildWindow win = (GChildWindow)Field(zone, words[0]).GetValue(zone);
+			GChildWindow win = (GChildWindow)Get(zone, words[0]);
 			Console.WriteLine("close " + (win.ChildWindowClose(win, EventArgs.Empty) ? "done" : "refused"));
 		}
 		else

@@ -65,7 +65,7 @@ namespace GameServerScript.Scripts.UI
 
 		public void GetNewData()
 		{
-			Global.Data.OtherRoleData = new RoleData { RoleID = int.Parse(DataFields[0]), RoleName = DataFields[1] };
+			Super.GData.OtherRoleData = new RoleData { RoleID = int.Parse(DataFields[0]), RoleName = DataFields[1] };
 		}
 	}
 
