@@ -377,11 +377,15 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
 	}
 
     /// <summary>
-    /// There is no existing-window guard here, so every call builds and adds a new inheritance
-    /// window and replaces the field.
+    /// Opening again while the window is open does nothing, as the forge window does.
     /// </summary>
     protected void ShowZhuangBeiChuanChengWindow()
     {
+        if (null != ZhuangBeiChuanChengWindow)
+        {
+            return;
+        }
+
         // The control event is sent before the window is built, the same way the forge windows do
         // it.
         Global.GlobalEventDispatcher.dispatchEvent(U3DUtils.NEW<PlayGameContolEvent>());

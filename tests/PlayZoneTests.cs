@@ -187,19 +187,21 @@ public class PlayZoneTests : PlayZone
 	}
 
 	[Fact]
-	public void InheritanceWindowIsBuiltEachCallAndDestroyedOnClose()
+	public void InheritanceWindowIsBuiltOnceAndDestroyedOnClose()
 	{
 		ShowZhuangBeiChuanChengWindow();
 		Assert.Equal((323d, 100d), (ZhuangBeiChuanChengWindow.Left, ZhuangBeiChuanChengWindow.Top));
 		ShowZhuangBeiChuanChengWindow();
-		Assert.Equal(2, Root.Children.Count);
-		Assert.Equal(new[] { "QueryChuanCheng ", "QueryChuanCheng " }, server.Received);
+		Assert.Single(Root.Children);
+		Assert.Equal(new[] { "QueryChuanCheng " }, server.Received);
 		GChildWindow win = ZhuangBeiChuanChengWindow;
 		var part = zhuangBeiChuanChengPart;
 		Assert.True(Close(win));
 		Assert.False(win.Visibility);
 		Assert.Null(part.DPSelectedItem);
 		Assert.False(Close(win));
+		ShowZhuangBeiChuanChengWindow();
+		Assert.True(ZhuangBeiChuanChengWindow.Visibility);
 	}
 
 	[Fact]
