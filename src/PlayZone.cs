@@ -175,8 +175,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
 	///
 	protected bool IsShowSkillWindow()
 	{
-		bool visi = true;
-		return null != SkillWindow && SkillWindow.Visibility == visi;
+		return null != SkillWindow && SkillWindow.Visibility;
 	}
 
 	protected void CloseSkillWindow()
@@ -292,8 +291,7 @@ public partial class PlayZone : BasePlayZone, ISystemHelpPart
 			return;
 		}
 
-		double now = Global.GetCorrectLocalTime();
-		if (now - HideSkillWindowTicks < 1000)
+		if (Global.GetCorrectLocalTime() - HideSkillWindowTicks < 1000)
 		{
 			return;
 		}
